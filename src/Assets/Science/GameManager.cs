@@ -1,0 +1,251 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameManager : MonoBehaviour
+{
+    public static GameManager _instance;
+    private string Name;
+    private string StudentNumber;
+    private int Score;
+    private bool isTrue1;
+    private bool isTrueA;
+    private bool isTrueB;
+    private bool isTrueC;
+    private bool isTrueD;
+    private bool isTrue5;
+    private bool isTrue6;
+    public Text NameText;
+    public Text BD5Text;
+    public Text BD6Text;
+    public Text StudentNumberText;
+    public float timer1 = 0;
+    public float timer2 = 2f;
+    public float timerA = 2f;
+    public float timerB = 2f;
+    public float timerC = 2f;
+    public float timerD = 2f;
+    public GameObject StartPanel;
+    public GameObject BG1;
+    public GameObject BG1Panel;
+    public GameObject BG11;
+    public GameObject BG22;
+    public GameObject BG2;
+    public GameObject BG3;
+    public GameObject BG4;
+    public GameObject BG5;
+    public GameObject BG6;
+    public GameObject BGA;
+    public GameObject BGB;
+    public GameObject BGC;
+    public GameObject BGD;
+    public GameObject BGAPanel;
+    public GameObject BGBPanel;
+    public GameObject BGCPanel;
+    public GameObject BGDPanel;
+    private string result1 = "/home/experiment_platform/score.txt";
+    void Start()
+    {
+        _instance = this;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (isTrue5)
+        {
+            timer2 -= Time.deltaTime;
+            if (timer2 <= 0)
+            {
+                BG5.SetActive(false);
+                timer2 = 2f;
+                isTrue5 = false;
+                if (isTrue6)
+                {
+                    BG6.SetActive(true);
+                    BD6Text.text = "得分：" + Score;
+                    timer2 = 2f;
+                }
+            }
+        }
+        if (isTrue1)
+        {
+            timer1 += Time.deltaTime;
+            if (timer1 >= 3)
+            {
+                BG11.SetActive(false);
+                BG22.SetActive(true);
+                if (timer1 >= 6)
+                {
+                    BG1.SetActive(false);
+                    BG2.SetActive(true);
+                    isTrue1 = false;
+                }
+            }
+        }
+        if (isTrueA)
+        {
+            timerA -= Time.deltaTime;
+            if (timerA <= 0)
+            {
+                BGAPanel.SetActive(true);
+                BGA.SetActive(false);
+                BG4.SetActive(true);
+                timerA = 2f;
+                isTrueA = false;
+            }
+        }
+        if (isTrueB)
+        {
+            timerB -= Time.deltaTime;
+            if (timerB <= 0)
+            {
+                BGBPanel.SetActive(true);
+                BGB.SetActive(false);
+                BG4.SetActive(true);
+                timerB = 2f;
+                isTrueB = false;
+            }
+        }
+        if (isTrueC)
+        {
+            timerC -= Time.deltaTime;
+            if (timerC <= 0)
+            {
+                BGCPanel.SetActive(true);
+                BGC.SetActive(false);
+                BG4.SetActive(true);
+                timerC = 2f;
+                isTrueC = false;
+            }
+        }
+        if (isTrueD)
+        {
+            timerD -= Time.deltaTime;
+            if (timerD <= 0)
+            {
+                BGDPanel.SetActive(true);
+                BGD.SetActive(false);
+                BG4.SetActive(true);
+                timerD = 2f;
+                isTrueD = false;
+            }
+        }
+    }
+
+    public void StartBtn()
+    {
+        Name = NameText.text;
+        StudentNumber = StudentNumberText.text;
+        StartPanel.SetActive(false);
+    }
+
+    public void BG1YesBtn()
+    {
+        Score += 10;
+        isTrue1 = true;
+        BG1Panel.SetActive(false);
+    }
+
+    public void BG2YesBtn()
+    {
+        Score += 10;
+        BG2.SetActive(false);
+        BG3.SetActive(true);
+    }
+
+    public void BGAYesBtn()
+    {
+        Score += 10;
+        isTrueA = true;
+        BGAPanel.SetActive(false);
+    }
+
+    public void BGBYesBtn()
+    {
+        Score += 10;
+        isTrueB = true;
+        BGBPanel.SetActive(false);
+    }
+
+    public void BGCYesBtn()
+    {
+        Score += 10;
+        isTrueC = true;
+        BGCPanel.SetActive(false);
+    }
+
+    public void BGDYesBtn()
+    {
+        Score += 10;
+        isTrue6 = true;
+        isTrueD = true;
+        BGDPanel.SetActive(false);
+    }
+    
+    public void RightBtn()
+    {
+        Score += 10;
+        BG4.SetActive(false);
+        BG5.SetActive(true);
+        isTrue5 = true;
+        float num = UnityEngine.Random.Range(50f, 80f);
+        BD5Text.text = "测量结果：leq =" + num.ToString("f1")+"dB";
+    }
+
+    public void RightBtn2()
+    {
+        Score += 5;
+        BG4.SetActive(false);
+        BG5.SetActive(true);
+        isTrue5 = true;
+        float num = UnityEngine.Random.Range(50f, 80f);
+        BD5Text.text = "测量结果：leq =" + num.ToString("f1") + "dB";
+    }
+
+    public void WrongBtn()
+    {
+        BG4.SetActive(false);
+        BG5.SetActive(true);
+        isTrue5 = true;
+        float num = UnityEngine.Random.Range(50f, 90f);
+        BD5Text.text = "测量结果：leq =" + num.ToString("f1") + "dB";
+    }
+
+    public void BGNoBtn()
+    {
+        BG1.SetActive(false);
+        BG2.SetActive(false);
+        BG3.SetActive(false);
+        BGA.SetActive(false);
+        BGB.SetActive(false);
+        BGC.SetActive(false);
+        BGD.SetActive(false);
+    }
+
+    public void BGNo1Btn()
+    {
+        BG1.SetActive(false);
+        BG2.SetActive(true);
+    }
+
+    public void EndGame()
+    {
+        string text = string.Concat(new string[]
+        {
+            "姓名：",
+            Name,
+            "     学号：",
+            StudentNumber,
+            "     分数：",
+            Score.ToString()
+        });
+        FileStream fileStream = new FileStream(this.result1, FileMode.Append);
+        StreamWriter streamWriter = null;
+        streamWriter = new StreamWriter(fileStream);
+        streamWriter.WriteLine(Convert.ToString(text));
+        streamWriter.Close();
+        Application.Quit();
+    }
+}
