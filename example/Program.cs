@@ -32,8 +32,6 @@ for (string line; !quit && (line = Console.ReadLine()) != null;)
     foreach (var text in new[] { scene.manager.BD5Text, scene.manager.BD6Text })
         if (text.gameObject.activeInHierarchy)
             Console.WriteLine(text.gameObject.name + ": " + text.text);
-    var player = scene.player.transform;
-    var heading = Math.Atan2(player.forward.x, player.forward.z) * 180 / Math.PI;
-    Console.WriteLine($"player: {player.position} heading {heading:F1}");
+    Console.WriteLine($"player: {scene.player.transform.position} heading {scene.Heading:F1}");
     Console.WriteLine($"camera: {Camera.main.transform.position} fov {Camera.main.fieldOfView:F1}");
 }

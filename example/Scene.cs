@@ -46,6 +46,9 @@ public class Scene
             behaviour.SendMessage("Start");
     }
 
+    // Degrees, clockwise from +z seen from above.
+    public double Heading => Math.Atan2(player.transform.forward.x, player.transform.forward.z) * 180 / Math.PI;
+
     public IEnumerable<string> Showing => panels.Values.Where(panel => panel.activeInHierarchy).Select(panel => panel.name);
 
     public void Frame()

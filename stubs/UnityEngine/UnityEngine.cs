@@ -51,7 +51,7 @@ namespace UnityEngine
         // Calls the named method, public or private, on every component that has it.
         public void SendMessage(string methodName, object value = null)
         {
-            foreach (var component in components.ToArray())
+            foreach (var component in components)
                 component.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
                     ?.Invoke(component, value == null ? null : new[] { value });
         }

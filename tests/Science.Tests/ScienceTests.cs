@@ -96,7 +96,7 @@ public class ScienceTests
         Assert.True(scene.player.anim.IsPlaying("idle1"));
         Assert.Equal("(0.00, 0.00, 5.00)", body.position.ToString());
         scene.Walk(1, 0, 0.5f);
-        Assert.Equal(50, Math.Atan2(body.forward.x, body.forward.z) * 180 / Math.PI, 2);
+        Assert.Equal(50, scene.Heading, 2);
         Assert.True(body.position.x > 2);
     }
 
