@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -232,19 +231,10 @@ public class GameManager : MonoBehaviour
 
     public void EndGame()
     {
-        string text = string.Concat(new string[]
-        {
-            "姓名：",
-            Name,
-            "     学号：",
-            StudentNumber,
-            "     分数：",
-            Score.ToString()
-        });
-        FileStream fileStream = new FileStream(this.result1, FileMode.Append);
-        StreamWriter streamWriter = null;
-        streamWriter = new StreamWriter(fileStream);
-        streamWriter.WriteLine(Convert.ToString(text));
+        string text = "姓名：" + Name + "     学号：" + StudentNumber + "     分数：" + Score;
+        FileStream fileStream = new FileStream(result1, FileMode.Append);
+        StreamWriter streamWriter = new StreamWriter(fileStream);
+        streamWriter.WriteLine(text);
         streamWriter.Close();
         Application.Quit();
     }
