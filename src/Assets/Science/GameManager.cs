@@ -8,13 +8,13 @@ public class GameManager : MonoBehaviour
     private string Name;
     private string StudentNumber;
     private int Score;
-    private bool isTrue1;
-    private bool isTrueA;
-    private bool isTrueB;
-    private bool isTrueC;
-    private bool isTrueD;
-    private bool isTrue5;
-    private bool isTrue6;
+    private bool timer1Running;
+    private bool timerARunning;
+    private bool timerBRunning;
+    private bool timerCRunning;
+    private bool timerDRunning;
+    private bool timer2Running;
+    private bool showBG6;
     public Text NameText;
     public Text BD5Text;
     public Text BD6Text;
@@ -52,15 +52,15 @@ public class GameManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (isTrue5)
+        if (timer2Running)
         {
             timer2 -= Time.deltaTime;
             if (timer2 <= 0)
             {
                 BG5.SetActive(false);
                 timer2 = 2f;
-                isTrue5 = false;
-                if (isTrue6)
+                timer2Running = false;
+                if (showBG6)
                 {
                     BG6.SetActive(true);
                     BD6Text.text = "得分：" + Score;
@@ -68,7 +68,7 @@ public class GameManager : MonoBehaviour
                 }
             }
         }
-        if (isTrue1)
+        if (timer1Running)
         {
             timer1 += Time.deltaTime;
             if (timer1 >= 3)
@@ -79,11 +79,11 @@ public class GameManager : MonoBehaviour
                 {
                     BG1.SetActive(false);
                     BG2.SetActive(true);
-                    isTrue1 = false;
+                    timer1Running = false;
                 }
             }
         }
-        if (isTrueA)
+        if (timerARunning)
         {
             timerA -= Time.deltaTime;
             if (timerA <= 0)
@@ -92,10 +92,10 @@ public class GameManager : MonoBehaviour
                 BGA.SetActive(false);
                 BG4.SetActive(true);
                 timerA = 2f;
-                isTrueA = false;
+                timerARunning = false;
             }
         }
-        if (isTrueB)
+        if (timerBRunning)
         {
             timerB -= Time.deltaTime;
             if (timerB <= 0)
@@ -104,10 +104,10 @@ public class GameManager : MonoBehaviour
                 BGB.SetActive(false);
                 BG4.SetActive(true);
                 timerB = 2f;
-                isTrueB = false;
+                timerBRunning = false;
             }
         }
-        if (isTrueC)
+        if (timerCRunning)
         {
             timerC -= Time.deltaTime;
             if (timerC <= 0)
@@ -116,10 +116,10 @@ public class GameManager : MonoBehaviour
                 BGC.SetActive(false);
                 BG4.SetActive(true);
                 timerC = 2f;
-                isTrueC = false;
+                timerCRunning = false;
             }
         }
-        if (isTrueD)
+        if (timerDRunning)
         {
             timerD -= Time.deltaTime;
             if (timerD <= 0)
@@ -128,7 +128,7 @@ public class GameManager : MonoBehaviour
                 BGD.SetActive(false);
                 BG4.SetActive(true);
                 timerD = 2f;
-                isTrueD = false;
+                timerDRunning = false;
             }
         }
     }
@@ -143,7 +143,7 @@ public class GameManager : MonoBehaviour
     public void BG1YesBtn()
     {
         Score += 10;
-        isTrue1 = true;
+        timer1Running = true;
         BG1Panel.SetActive(false);
     }
 
@@ -157,29 +157,29 @@ public class GameManager : MonoBehaviour
     public void BGAYesBtn()
     {
         Score += 10;
-        isTrueA = true;
+        timerARunning = true;
         BGAPanel.SetActive(false);
     }
 
     public void BGBYesBtn()
     {
         Score += 10;
-        isTrueB = true;
+        timerBRunning = true;
         BGBPanel.SetActive(false);
     }
 
     public void BGCYesBtn()
     {
         Score += 10;
-        isTrueC = true;
+        timerCRunning = true;
         BGCPanel.SetActive(false);
     }
 
     public void BGDYesBtn()
     {
         Score += 10;
-        isTrue6 = true;
-        isTrueD = true;
+        showBG6 = true;
+        timerDRunning = true;
         BGDPanel.SetActive(false);
     }
     
@@ -188,7 +188,7 @@ public class GameManager : MonoBehaviour
         Score += 10;
         BG4.SetActive(false);
         BG5.SetActive(true);
-        isTrue5 = true;
+        timer2Running = true;
         float num = UnityEngine.Random.Range(50f, 80f);
         BD5Text.text = "测量结果：leq =" + num.ToString("f1")+"dB";
     }
@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour
         Score += 5;
         BG4.SetActive(false);
         BG5.SetActive(true);
-        isTrue5 = true;
+        timer2Running = true;
         float num = UnityEngine.Random.Range(50f, 80f);
         BD5Text.text = "测量结果：leq =" + num.ToString("f1") + "dB";
     }
@@ -207,7 +207,7 @@ public class GameManager : MonoBehaviour
     {
         BG4.SetActive(false);
         BG5.SetActive(true);
-        isTrue5 = true;
+        timer2Running = true;
         float num = UnityEngine.Random.Range(50f, 90f);
         BD5Text.text = "测量结果：leq =" + num.ToString("f1") + "dB";
     }
