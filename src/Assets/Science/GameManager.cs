@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
     public GameObject BGBPanel;
     public GameObject BGCPanel;
     public GameObject BGDPanel;
-    private string result1 = "/home/experiment_platform/score.txt";
+    private string scoreFilePath = "/home/experiment_platform/score.txt";
     void Start()
     {
         _instance = this;
@@ -189,8 +189,8 @@ public class GameManager : MonoBehaviour
         BG4.SetActive(false);
         BG5.SetActive(true);
         timer2Running = true;
-        float num = UnityEngine.Random.Range(50f, 80f);
-        BD5Text.text = "测量结果：leq =" + num.ToString("f1")+"dB";
+        float leq = UnityEngine.Random.Range(50f, 80f);
+        BD5Text.text = "测量结果：leq =" + leq.ToString("f1")+"dB";
     }
 
     public void RightBtn2()
@@ -199,8 +199,8 @@ public class GameManager : MonoBehaviour
         BG4.SetActive(false);
         BG5.SetActive(true);
         timer2Running = true;
-        float num = UnityEngine.Random.Range(50f, 80f);
-        BD5Text.text = "测量结果：leq =" + num.ToString("f1") + "dB";
+        float leq = UnityEngine.Random.Range(50f, 80f);
+        BD5Text.text = "测量结果：leq =" + leq.ToString("f1") + "dB";
     }
 
     public void WrongBtn()
@@ -208,8 +208,8 @@ public class GameManager : MonoBehaviour
         BG4.SetActive(false);
         BG5.SetActive(true);
         timer2Running = true;
-        float num = UnityEngine.Random.Range(50f, 90f);
-        BD5Text.text = "测量结果：leq =" + num.ToString("f1") + "dB";
+        float leq = UnityEngine.Random.Range(50f, 90f);
+        BD5Text.text = "测量结果：leq =" + leq.ToString("f1") + "dB";
     }
 
     public void BGNoBtn()
@@ -232,7 +232,7 @@ public class GameManager : MonoBehaviour
     public void EndGame()
     {
         string text = "姓名：" + Name + "     学号：" + StudentNumber + "     分数：" + Score;
-        FileStream fileStream = new FileStream(result1, FileMode.Append);
+        FileStream fileStream = new FileStream(scoreFilePath, FileMode.Append);
         StreamWriter streamWriter = new StreamWriter(fileStream);
         streamWriter.WriteLine(text);
         streamWriter.Close();
