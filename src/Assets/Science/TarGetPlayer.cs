@@ -26,9 +26,9 @@ public class TarGetPlayer : MonoBehaviour
     private void LateUpdate()
     {
         //摄像机目标旋转
-        Vector3 targetRoatation = target.position + Vector3.up * distanceUp - target.forward * distanceAway;
+        Vector3 targetPosition = target.position + Vector3.up * distanceUp - target.forward * distanceAway;
         //给摄像机平滑度
-        this.transform.position = Vector3.Lerp(this.transform.position, targetRoatation, Time.deltaTime * smooth);
+        this.transform.position = Vector3.Lerp(this.transform.position, targetPosition, Time.deltaTime * smooth);
         //给摄像机目标值
         transform.LookAt(target.position);
     }
